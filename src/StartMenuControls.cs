@@ -69,7 +69,7 @@ public class StartMenuControls : MonoBehaviour {
 	{
 		a_sound.Play();
 		//set file luu tru vs 0
-		if(s_music.value <= 0.20)
+		if(s_music.value <= 0.20f)
 			PlayerPrefs.SetFloat("music", 0);
 
 		//set file luu tru vs 1
@@ -77,7 +77,7 @@ public class StartMenuControls : MonoBehaviour {
 			PlayerPrefs.SetFloat("music", 1);
 
 		//set file luu tru vs 0
-		if(s_sound.value <= 0.20)
+		if(s_sound.value <= 0.20f)
 			PlayerPrefs.SetFloat("sound", 0);
 		//set file luu tru vs 1
 		if(s_sound.value >= 0.80)
