@@ -31,11 +31,10 @@ public static class Host {
 	public static string Run(string line) {
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return Status();
-		GameObject stick = GameObject.Find("Joystick");
 		switch (w[0]) {
 			case "key": Engine.Step(Frame, Enum.Parse<KeyCode>(w[1])); break;
-			case "drag": stick.GetComponent<IDragHandler>().OnDrag(new PointerEventData { position = new Vector2(Number(w[1]), Number(w[2])) }); break;
-			case "release": stick.GetComponent<IPointerUpHandler>().OnPointerUp(new PointerEventData()); break;
+			case "drag": Named("Joystick")?.GetComponent<IDragHandler>().OnDrag(new PointerEventData { position = new Vector2(Number(w[1]), Number(w[2])) }); break;
+			case "release": Named("Joystick")?.GetComponent<IPointerUpHandler>().OnPointerUp(new PointerEventData()); break;
 			case "level": Levelmanager.OnLevelCLick1(int.Parse(w[1])); break;
 			case "wait": for (int i = (int)Math.Round(Number(w[1]) / Frame); i > 0; i--) Engine.Step(Frame); break;
 			case "enter": case "stay": case "exit": case "hit":
