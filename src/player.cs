@@ -42,9 +42,9 @@ public class player : MonoBehaviour {
 	public GameObject panel ;
 	public GameObject panel_Gover;
 	public GameObject panel_Win;
-	int dem;
-	int dem2;
-	int dem3;
+	int coinCount;
+	int coinsToWin;
+	int brickLossCount;
 	int level;
 
 	int gold_int;
@@ -56,19 +56,19 @@ public class player : MonoBehaviour {
 		// Coins needed to win: levels up to 10 need 4, 11 to 20 need 5, 21 to 30 need 7, 31 to 40
 		// need 8, above 40 need 10.
 		if (level <= 10) {
-			dem2 = 4;
+			coinsToWin = 4;
 		}
 		if (level > 10 && level <= 20) {
-			dem2 = 5;
+			coinsToWin = 5;
 		}
 		if (level > 20 && level <= 30) {
-			dem2 = 7;
+			coinsToWin = 7;
 		}
 		if (level > 30 && level <= 40) {
-			dem2 = 8;
+			coinsToWin = 8;
 		}
 		if (level > 40) {
-			dem2 = 10;
+			coinsToWin = 10;
 		}
 
 		gold_int = PlayerPrefs.GetInt ("gold",0);
@@ -429,14 +429,14 @@ public class player : MonoBehaviour {
 		
 		if(col.gameObject.tag =="Coins")
 		{
-			dem++;
+			coinCount++;
 			gold_int++;
 			gold.text = "" + gold_int;
 			Destroy(col.gameObject);
 
-			// dem counts only this run's coins; gold_int is the running total loaded from
+			// coinCount counts only this run's coins; gold_int is the running total loaded from
 			// PlayerPrefs. This is the only place this class saves gold.
-			if(dem ==dem2)
+			if(coinCount ==coinsToWin)
 			{
 				FileMangager.UpdateLevel(level);
 				MyAdvertisement.ShowFullNormal ();
@@ -513,10 +513,10 @@ public class player : MonoBehaviour {
 		}
 
 	
-		// dem3 lets this loss fire only once, though the stay callback repeats.
-		if(col.gameObject.tag =="go" && hit7.collider !=null && hit7.collider.gameObject.tag =="gach" && dem3 <1)
+		// brickLossCount lets this loss fire only once, though the stay callback repeats.
+		if(col.gameObject.tag =="go" && hit7.collider !=null && hit7.collider.gameObject.tag =="gach" && brickLossCount <1)
 		{
-			dem3 ++;
+			brickLossCount ++;
 			GetComponent<Rigidbody2D>().gravityScale =0;
 			GetComponent<CircleCollider2D>().isTrigger = true;
 			Time.timeScale = 0;
