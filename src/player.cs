@@ -270,7 +270,7 @@ public class player : MonoBehaviour {
 	void Move()
 	{
 		
-		poolInput ();
+		pollInput ();
 
 		// Each move branch needs one axis past 0.5 and the other within 0.5, so a diagonal such as
 		// (0.71, 0.71) moves nothing.
@@ -387,7 +387,7 @@ public class player : MonoBehaviour {
 	/// <summary>
 	/// Fills the dir field that Move reads, clamped to length 1.
 	/// </summary>
-	Vector3 poolInput()
+	Vector3 pollInput()
 	{
 		//get joystick direction here
 
